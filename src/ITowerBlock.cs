@@ -1,0 +1,7 @@
+/// <summary>
+/// Type accepted by ITower.SetTowerBlock, which receives TowerWasDestroyed.
+/// </summary>
+public interface ITowerBlock
+{
+    void TowerWasDestroyed();
+}
