@@ -385,20 +385,3 @@ public class InterfaceController : MonoBehaviour
     }
 
 }
-
-public interface IInterfaceControllerDelegate
-{
-    int ChangeSpeed();
-    void PauseGame(bool pause);
-    int GetGold();
-    void DiselectTower();
-
-    void MainMenuClicked();
-    void NextLevelClicked();
-    void RestartGame();
-
-    void BuyTower();
-    void CancelTower();
-    void UpgradeTower();
-    void SellTower();
-}
