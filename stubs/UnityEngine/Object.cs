@@ -227,7 +227,6 @@ namespace UnityEngine
     public class Transform : Component
     {
         public Vector3 position;
-        public Vector3 localScale = new Vector3(1, 1, 1);
         public Quaternion rotation;
 
         internal Transform _parent;
