@@ -187,8 +187,8 @@ public static class Scenes
         AddButton(root, "PauseButton", ui.PauseButton);
         // The three speed sprites differ in width, so the button is resized to each.
         Sprite[] speedSprites = { Art("Speed1", 40), Art("Speed2", 60), Art("Speed3", 80) };
-        GameObject speedButton = AddButton(root, "SpeedButton", null);
-        speedButton.GetComponent<Button>().onClick.AddListener(() => ui.SpeedButton(speedButton));
+        GameObject speedButton = null;
+        speedButton = AddButton(root, "SpeedButton", () => ui.SpeedButton(speedButton));
         Image speedImage = speedButton.GetComponent<Image>();
         speedImage.sprite = speedSprites[0];
         speedImage.rectTransform.sizeDelta = new Vector2(40, 40);
@@ -221,11 +221,7 @@ public static class Scenes
     {
         GameObject button = Add(parent, name);
         button.AddComponent<Image>();
-        Button clickable = button.AddComponent<Button>();
-        if (onClick != null)
-        {
-            clickable.onClick.AddListener(onClick);
-        }
+        button.AddComponent<Button>().onClick.AddListener(onClick);
         return button;
     }
 
