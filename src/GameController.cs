@@ -460,8 +460,12 @@ public class GameController : MonoBehaviour, ILevelBuilderDelegate, IEnemyDelega
     {
         // Cycles 1→2→3→1: with MAX_SPEED_LEVEL 3, 3 % 3 + 1 = 1 and 1 % 3 + 1 = 2.
         _gameSpeedLevel = _gameSpeedLevel % MAX_SPEED_LEVEL + 1;
-        // timeScale equals the speed level, so speed 3 runs the game three times as fast.
-        Time.timeScale = 1 + 1f * (_gameSpeedLevel - 1);
+        // timeScale equals the speed level, so speed 3 runs the game three times as fast. While
+        // paused or after a loss, timeScale stays 0 and PauseGame applies the level on resume.
+        if (Time.timeScale > 0)
+        {
+            Time.timeScale = 1 + 1f * (_gameSpeedLevel - 1);
+        }
 
         return _gameSpeedLevel;
     }
@@ -578,8 +582,9 @@ public class GameController : MonoBehaviour, ILevelBuilderDelegate, IEnemyDelega
             Time.timeScale = 0;
             CheckPauseAdToShow();
         }
-        else
+        else if (_lives > 0)
         {
+            // Only while lives are left: a loss keeps the game frozen.
             Time.timeScale = 1 + 1f * (_gameSpeedLevel - 1);
         }
     }

@@ -124,6 +124,8 @@ public class InterfaceController : MonoBehaviour
     {
         _currentTowerPanel.SetActive(true);
         _towersPanel.SetActive(false);
+        // A preview dropped by selecting a built tower leaves no tower for the buy panel.
+        _buyTowerPanel.SetActive(false);
 
         _sellTowerButtonPriceText.text = sellPrice.ToString();
 

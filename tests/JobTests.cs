@@ -92,6 +92,11 @@ public class JobTests
         Game.Build(6, 2);
         Host.Run(20);
 
+        // Tapping the built tower drops a preview, and its Buy panel with it.
+        Game.Press("TowerButton1");
+        Game.Click(6, 4);
+        Game.Click(6, 2);
+        Assert.False(Game.Shown("BuyTowerPanel"));
         Game.Click(6, 2);
         Assert.Equal("10", Game.Text("SellPriceText"));
         Assert.Equal("4", Game.Text("DamageText"));
@@ -175,6 +180,11 @@ public class JobTests
         Assert.True(Game.Shown("LooseGameScreen"));
         Assert.Equal(0, Time.timeScale);
         Assert.Contains("AdMob: interstitial", Game.Output.ToString());
+
+        // Pausing and resuming with the back key keeps the lost game frozen.
+        Game.Key();
+        Game.Key();
+        Assert.Equal(0, Time.timeScale);
     }
 
     [Fact]
@@ -216,6 +226,13 @@ public class JobTests
         Game.Key();
         Assert.False(Game.Shown("PausePanel"));
         Assert.Equal(2, Time.timeScale);
+
+        // A speed chosen while paused waits for the resume.
+        Game.Press("PauseButton");
+        Game.Press("SpeedButton");
+        Assert.Equal(0, Time.timeScale);
+        Game.Press("ResumeButton");
+        Assert.Equal(3, Time.timeScale);
     }
 
     [Fact]
