@@ -601,17 +601,17 @@ public class GameController : MonoBehaviour, ILevelBuilderDelegate, IEnemyDelega
     {
         // The next level is the one after the highest ever finished, not after the current one;
         // past 40, there are no more levels.
-        int min_level_type = GameData.GetData(DataKey.LevelFinished) + 1;
-        if (min_level_type > 40)
+        int nextLevel = GameData.GetData(DataKey.LevelFinished) + 1;
+        if (nextLevel > 40)
         {
             GoMainMenu();
             return;
         }
         // The level opens only once enough total stars have been earned.
-        bool level_is_open = (Constants.GetStarsNeededForLevel(min_level_type) <= GameData.GetData(DataKey.TotalStars));
-        if (level_is_open)
+        bool levelIsOpen = (Constants.GetStarsNeededForLevel(nextLevel) <= GameData.GetData(DataKey.TotalStars));
+        if (levelIsOpen)
         {
-            SelectedLevel = min_level_type;
+            SelectedLevel = nextLevel;
             SceneManager.LoadScene(SceneManager.GetActiveScene().name);
         }
         else

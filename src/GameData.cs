@@ -65,9 +65,9 @@ public class GameData
 
             case DataKey.UpgradeOpened:
                     // Same scheme for upgrade levels from 5 down.
-                    int nextTotalStars = GetData(DataKey.TotalStars);
+                    int stars = GetData(DataKey.TotalStars);
                     int currentLevel = 5;
-                    for (; nextTotalStars < Constants.GetStarsNeededForTowerUpgrade(currentLevel);)
+                    for (; stars < Constants.GetStarsNeededForTowerUpgrade(currentLevel);)
                     {
                         currentLevel--;
                     }

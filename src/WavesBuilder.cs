@@ -31,13 +31,13 @@ public class WavesBuilder : IWavesBuilder
 
         // Price grows by 3 per wave, 3 * waveNumber + 3: wave 1 gives 6, wave 10 gives 33, wave 25
         // gives 78. It ignores the level and the enemy type chosen below.
-        int[] maxGoldArray = {
+        int[] priceArray = {
             6, 9, 12, 15, 18, 21, 24,
             27, 30, 33, 36, 39, 42, 45,
             48, 51, 54, 57, 60, 63, 66,
             69, 72, 75, 78
         };
-        int enemyPrice = maxGoldArray[waveNumber - 1];
+        int enemyPrice = priceArray[waveNumber - 1];
 
         // Replaced after the switch for slow and fast waves.
         EnemyType enemyType = EnemyType.EnemyNormal;
