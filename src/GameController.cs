@@ -65,7 +65,7 @@ public class GameController : MonoBehaviour, ILevelBuilderDelegate, IEnemyDelega
         builder.LevelNumber = SelectedLevel;
         builder.BuildTowersHelper = _towersHelper;
 
-        _admobHelper = GameObject.Find("AdMobHelper").gameObject.GetComponent<AdMobHelper>();
+        _admobHelper = GameObject.Find("AdMobHelper").GetComponent<AdMobHelper>();
 	}
 
     #region Setup

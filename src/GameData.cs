@@ -56,7 +56,7 @@ public class GameData
                     // player has.
                     int totalStars = GetData(DataKey.TotalStars);
                     int type = 4;
-                    for (; totalStars < Constants.GetStarsNeededForTower(type);)
+                    while (totalStars < Constants.GetStarsNeededForTower(type))
                     {
                         type--;
                     }
@@ -67,7 +67,7 @@ public class GameData
                     // Same scheme for upgrade levels from 5 down.
                     int stars = GetData(DataKey.TotalStars);
                     int currentLevel = 5;
-                    for (; stars < Constants.GetStarsNeededForTowerUpgrade(currentLevel);)
+                    while (stars < Constants.GetStarsNeededForTowerUpgrade(currentLevel))
                     {
                         currentLevel--;
                     }

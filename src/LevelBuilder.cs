@@ -72,14 +72,14 @@ public class LevelBuilder : MonoBehaviour
 				{
 					case 0:
 					{
-						GameObject blockGO = (GameObject)Instantiate(block, position, Quaternion.identity);
+						GameObject blockGO = Instantiate(block, position, Quaternion.identity);
 						BlockController blockController = blockGO.GetComponent<BlockController>();
 						blockController.SetDelegate(Delegate);
 						break;
 					}
 					case 1:
 					{
-						GameObject roadGO = (GameObject)Instantiate(road, position, Quaternion.identity);
+						GameObject roadGO = Instantiate(road, position, Quaternion.identity);
 						BlockController blockController = roadGO.GetComponent<BlockController>();
 						blockController.SetDelegate(Delegate);
 						blockController.SetupCancelClickMode();
@@ -87,7 +87,7 @@ public class LevelBuilder : MonoBehaviour
 					}
 					case 2:
 					{
-						GameObject blockGO = (GameObject)Instantiate(block, position, Quaternion.identity);
+						GameObject blockGO = Instantiate(block, position, Quaternion.identity);
 						BlockController blockController = blockGO.GetComponent<BlockController>();
 						blockController.SetDelegate(Delegate);
 						blockController.SetupCancelClickMode();
@@ -98,7 +98,7 @@ public class LevelBuilder : MonoBehaviour
 					// 180 degrees.
 					case 10: case 11: case 12: case 13:
 					{
-						GameObject roadGO = (GameObject)Instantiate(road, position, Quaternion.identity);
+						GameObject roadGO = Instantiate(road, position, Quaternion.identity);
 						BlockController blockController = roadGO.GetComponent<BlockController>();
 						blockController.SetDelegate(Delegate);
 						blockController.SetupCancelClickMode();
@@ -109,13 +109,13 @@ public class LevelBuilder : MonoBehaviour
 					}
 					case 20: case 21: case 22: case 23:
 					{
-						GameObject roadGO = (GameObject)Instantiate(road, position, Quaternion.identity);
+						GameObject roadGO = Instantiate(road, position, Quaternion.identity);
 						BlockController blockController = roadGO.GetComponent<BlockController>();
 						blockController.SetDelegate(Delegate);
 						blockController.SetupCancelClickMode();
-						EndPoint endPointInstance = ((GameObject)Instantiate(endPoint, 
+						EndPoint endPointInstance = Instantiate(endPoint, 
 						            position,
-						            Quaternion.Euler(new Vector3(0, 0, 90 * (blockNumber - 20))))).GetComponent<EndPoint>();
+						            Quaternion.Euler(new Vector3(0, 0, 90 * (blockNumber - 20)))).GetComponent<EndPoint>();
 						// Only the last end cell scanned is kept as the path end; with none, the
 						// end stays at the origin.
 						endPosition = position;
@@ -128,7 +128,7 @@ public class LevelBuilder : MonoBehaviour
 					case 131: case 132: case 133: case 134: case 135:
 					case 141: case 142: case 143: case 144: case 145:
 					{
-						GameObject blockGO = (GameObject)Instantiate(block, position, Quaternion.identity);
+						GameObject blockGO = Instantiate(block, position, Quaternion.identity);
 						BlockController blockController = blockGO.GetComponent<BlockController>();
 						blockController.SetDelegate(Delegate);
 						GameObject towerGO = BuildTowersHelper.GetTower((TowerTypes)((blockNumber - 100) / 10), 1);
@@ -146,7 +146,7 @@ public class LevelBuilder : MonoBehaviour
 					// the first move point.
 					default:
 					{
-						GameObject roadGO = (GameObject)Instantiate(road, position, Quaternion.identity);
+						GameObject roadGO = Instantiate(road, position, Quaternion.identity);
 						BlockController blockController = roadGO.GetComponent<BlockController>();
 						blockController.SetDelegate(Delegate);
 						blockController.SetupCancelClickMode();

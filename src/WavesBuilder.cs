@@ -503,10 +503,10 @@ public class WavesBuilder : IWavesBuilder
         // stored as 68.
         if (waveNumber % 10 == 0 || waveNumber == GetMaxWave()) {
             enemyType = EnemyType.EnemySlow;
-            enemyHealth = (int) ((float) enemyHealth * 1.8f);
+            enemyHealth = (int) (enemyHealth * 1.8f);
         } else if (waveNumber % 4 == 0) {
             enemyType = EnemyType.EnemyFast;
-            enemyHealth = (int) ((float) enemyHealth * 0.6f);
+            enemyHealth = (int) (enemyHealth * 0.6f);
         }
 
         // shouldSpawnBoss is true on every wave, whatever its type or level.

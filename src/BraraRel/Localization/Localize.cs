@@ -16,7 +16,7 @@ namespace BraraRel.Localization
             // Stored strings use a literal backslash-n for line breaks; this turns them into real
             // ones. A missing or empty key leaves the text as it was.
             if (!string.IsNullOrEmpty(localizationKey) && Locale.CurrentLanguageStrings.ContainsKey(localizationKey))
-                text.text = Locale.CurrentLanguageStrings[localizationKey].Replace(@"\n", string.Empty + '\n');
+                text.text = Locale.CurrentLanguageStrings[localizationKey].Replace(@"\n", "\n");
         }
 
         /// <summary>
