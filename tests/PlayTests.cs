@@ -5,10 +5,10 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job, through the scenes as the start builds them. On level 1 the road runs along rows
-/// 1 and 5 and column 7; (6, 2) and (6, 4) are the free cells by its corners.
+/// What a player does, played through the scenes as the start builds them. On level 1 the road runs
+/// along rows 1 and 5 and column 7; (6, 2) and (6, 4) are the free cells by its corners.
 /// </summary>
-public class JobTests
+public class PlayTests
 {
     [Fact]
     public void MenuUnlocksLevelsInOrderAndByStars()
